@@ -8,7 +8,7 @@ public class StartMenu : MonoBehaviour
 
     void OnEnable()
     {
-        
+        startGame.onClick.AddListener(StartGame);
 
     }
 
@@ -28,7 +28,7 @@ public class StartMenu : MonoBehaviour
 
     public void StartGame()
     {
-
+        SceneManager.LoadScene("Level 1");
     }
 
 }

@@ -64,8 +64,8 @@ public class TurnManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-applies every frame: it enables the current piece, disables the piece before it (Snake
-    /// before Frog), and points the camera at the current piece.
+    /// Re-applies every frame: it enables the current piece, disables the other two (a skipped piece
+    /// included), and points the camera at the current piece.
     /// </summary>
     IEnumerator Turn()
     {
@@ -81,6 +81,7 @@ public class TurnManager : MonoBehaviour
            {
             playerThree.enabled = false;
            }
+           if (playerTwo != null) playerTwo.enabled = false;
            virtualCamera.Follow = playerOne.transform;
            virtualCamera.LookAt = playerOne.transform;
            }
@@ -93,6 +94,7 @@ public class TurnManager : MonoBehaviour
            {
            playerOne.enabled = false;
            }           
+            if (playerThree != null) playerThree.enabled = false;
            virtualCamera.Follow = playerTwo.transform;
            virtualCamera.LookAt = playerTwo.transform;
             }
@@ -105,6 +107,7 @@ public class TurnManager : MonoBehaviour
            {
                 playerTwo.enabled = false;
            }
+            if (playerOne != null) playerOne.enabled = false;
             playerThree.enabled = true;
            virtualCamera.Follow = playerThree.transform;
            virtualCamera.LookAt = playerThree.transform;

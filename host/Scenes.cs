@@ -16,6 +16,10 @@ public static class Scenes
     public const int TileCount = 20;
     public const float TileSpacing = 5;
 
+    public static readonly Type[] HealCards = { typeof(CakeHeal), typeof(CookieHeal), typeof(CrookHeal), typeof(MilkHeal), typeof(NutHeal) };
+    public static readonly Type[] DamageCards = { typeof(PitFallCard), typeof(SirSteveCard), typeof(WildConorCard), typeof(WildHumansCard), typeof(WoodPloCard) };
+    public static readonly Type[] MissTurnCards = { typeof(AlphaGenCard), typeof(DrunkMumCard), typeof(GaurdPatrolCard), typeof(GenZCard), typeof(GrannyCard) };
+
     public static void Register()
     {
         SceneManager.scenes["Start Menu"] = StartMenu;
@@ -28,7 +32,8 @@ public static class Scenes
         new GameObject("Start Menu").AddComponent<global::StartMenu>().startGame = startGame;
     }
 
-    static void Level1()
+    /// <summary>"Tile (0)" to "Tile (19)" on a line, on the tile layer; every third is a draw tile.</summary>
+    public static void Tiles()
     {
         for (int i = 0; i < TileCount; i++)
         {
@@ -37,7 +42,11 @@ public static class Scenes
             if (i % 3 == 2) tile.tag = "Draw Card";
             Trigger(tile, 2);
         }
+    }
 
+    static void Level1()
+    {
+        Tiles();
         var frog = Piece<FrogPiece, FrogInformation>("Frog");
         var goose = Piece<GoosePiece, GooseInformation>("Goose");
         var snake = Piece<SnakePiece, SnakeInformation>("Snake");
@@ -62,19 +71,19 @@ public static class Scenes
         new GameObject("Game Manager").AddComponent<GameManager>();
 
         var cards = new List<GameObject>();
-        foreach (var script in new[] { typeof(CakeHeal), typeof(CookieHeal), typeof(CrookHeal), typeof(MilkHeal), typeof(NutHeal) })
+        foreach (var script in HealCards)
         {
             var asset = ScriptableObject.CreateInstance<HealCard>();
             (asset.icon, asset.healAmount) = (Icon(script), 2);
             cards.Add(Card(script, "_healCard", asset));
         }
-        foreach (var script in new[] { typeof(PitFallCard), typeof(SirSteveCard), typeof(WildConorCard), typeof(WildHumansCard), typeof(WoodPloCard) })
+        foreach (var script in DamageCards)
         {
             var asset = ScriptableObject.CreateInstance<DamageCard>();
             (asset.icon, asset.healAmount) = (Icon(script), 3);
             cards.Add(Card(script, "_damageCard", asset));
         }
-        foreach (var script in new[] { typeof(AlphaGenCard), typeof(DrunkMumCard), typeof(GaurdPatrolCard), typeof(GenZCard), typeof(GrannyCard) })
+        foreach (var script in MissTurnCards)
         {
             var asset = ScriptableObject.CreateInstance<MissTurnCard>();
             asset.icon = Icon(script);
@@ -92,15 +101,21 @@ public static class Scenes
         Trigger(piece, 0.5f).isTrigger = false;
         var script = piece.AddComponent<TPiece>();
         script.enabled = false;
-        Set(script, "diceValue", 6);
-        Set(script, "outerTileLayer", (LayerMask)(1 << TileLayer));
-        Set(script, "tilePoints", new List<GameObject>(new GameObject[TileCount]));
-        Set(script, "agent", piece.AddComponent<NavMeshAgent>());
+        SetUpMovement(script);
         var info = piece.AddComponent<TInfo>();
         Set(info, "health", 10);
         Set(info, "maxHealth", 10);
         Set(info, "healthText", new GameObject(name + " Health").AddComponent<TextMeshProUGUI>());
         return (script, info);
+    }
+
+    /// <summary>The dice, tile layer, tile list and NavMeshAgent that a piece's movement reads.</summary>
+    public static void SetUpMovement(MonoBehaviour script)
+    {
+        Set(script, "diceValue", 6);
+        Set(script, "outerTileLayer", (LayerMask)(1 << TileLayer));
+        Set(script, "tilePoints", new List<GameObject>(new GameObject[TileCount]));
+        Set(script, "agent", script.gameObject.AddComponent<NavMeshAgent>());
     }
 
     static GameObject Card(Type script, string assetField, ScriptableObject asset)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.UIElements;
@@ -19,9 +18,6 @@ public class GameTests
 {
     const float Frame = 0.1f;
 
-    static readonly Type[] HealCards = { typeof(CakeHeal), typeof(CookieHeal), typeof(CrookHeal), typeof(MilkHeal), typeof(NutHeal) };
-    static readonly Type[] DamageCards = { typeof(PitFallCard), typeof(SirSteveCard), typeof(WildConorCard), typeof(WildHumansCard), typeof(WoodPloCard) };
-    static readonly Type[] MissTurnCards = { typeof(AlphaGenCard), typeof(DrunkMumCard), typeof(GaurdPatrolCard), typeof(GenZCard), typeof(GrannyCard) };
     static readonly Turn[] Turns = { Turn.Frog, Turn.Goose, Turn.Snake };
 
     static TurnManager Tm => Object.FindObjectOfType<TurnManager>();
@@ -80,6 +76,18 @@ public class GameTests
         shown.SetActive(true);
         Wait(0.3f);
         shown.SetActive(false);
+    }
+
+    /// <summary>Shows each card during each turn and checks the current player's health before and after.</summary>
+    static void ShowEach(Type[] cards, int before, int after)
+    {
+        foreach (var card in cards)
+            foreach (var turn in Turns)
+            {
+                Info(turn).health = before;
+                Show(card, turn);
+                Assert.Equal(after, (int)Info(turn).health);
+            }
     }
 
     [Fact]
@@ -236,13 +244,7 @@ public class GameTests
     {
         Load("Level 1");
         Wait(0.2f);
-        foreach (var card in HealCards)
-            foreach (var turn in Turns)
-            {
-                Info(turn).health = 5;
-                Show(card, turn);
-                Assert.Equal(7, (int)Info(turn).health);
-            }
+        ShowEach(Scenes.HealCards, 5, 7);
         Tm.playerOneInfo.health = 9;
         Show(typeof(CakeHeal), Turn.Frog);
         Assert.Equal(10, Tm.playerOneInfo.health);
@@ -253,13 +255,7 @@ public class GameTests
     {
         Load("Level 1");
         Wait(0.2f);
-        foreach (var card in DamageCards)
-            foreach (var turn in Turns)
-            {
-                Info(turn).health = 10;
-                Show(card, turn);
-                Assert.Equal(7, (int)Info(turn).health);
-            }
+        ShowEach(Scenes.DamageCards, 10, 7);
 
         foreach (var (turn, next) in new[] { (Turn.Goose, Turn.Snake), (Turn.Snake, Turn.Frog), (Turn.Frog, Turn.Goose) })
         {
@@ -282,7 +278,7 @@ public class GameTests
     {
         Load("Level 1");
         Wait(0.2f);
-        foreach (var card in MissTurnCards)
+        foreach (var card in Scenes.MissTurnCards)
             foreach (var turn in Turns)
             {
                 Tm.frogSkip = Tm.gooseSkip = Tm.snakeSkip = false;
@@ -356,19 +352,11 @@ public class GameTests
     public void MovementComponentsWalkTheRolledTilesAndWrapPastTheLast(Type movement)
     {
         Load("Empty");
-        for (int i = 0; i < 20; i++)
-        {
-            var tile = new GameObject($"Tile ({i})") { layer = Scenes.TileLayer };
-            tile.transform.position = new Vector3(i * 5, 0, 0);
-            tile.AddComponent<Collider>().radius = 2;
-        }
+        Scenes.Tiles();
         var piece = new GameObject("Piece");
         piece.transform.position = Tile(19);
         dynamic mover = piece.AddComponent(movement);
-        mover.tilePoints = new List<GameObject>(new GameObject[20]);
-        mover.agent = piece.AddComponent<NavMeshAgent>();
-        mover.diceValue = 6;
-        mover.outerTileLayer = (LayerMask)(1 << Scenes.TileLayer);
+        Scenes.SetUpMovement((MonoBehaviour)mover);
         mover.currentTileIndex = 19;
         Engine.Step(Frame);
 

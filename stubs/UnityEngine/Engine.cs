@@ -48,7 +48,7 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<T> Live<T>() =>
-            objects.ToList().Where(o => o.activeSelf && !o.destroyed).SelectMany(o => o.components.OfType<T>().ToList());
+            objects.ToList().Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>().ToList());
 
         /// <summary>Calls the message by name, private ones included; an exception is logged, as the engine does.</summary>
         internal static void Send(Behaviour target, string message, object argument = null)

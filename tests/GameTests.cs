@@ -28,6 +28,8 @@ public class GameTests
         SceneManager.scenes["Empty"] = () => { };
         SceneManager.LoadScene(scene);
         Engine.Step(Frame);
+        // Repeatable rolls; the tests assert what follows from the roll that was made.
+        Random.InitState(3);
     }
 
     /// <summary>Clears the "Draw Card" tiles, so that no card drawn on a random roll changes the flow under test.</summary>
@@ -141,7 +143,6 @@ public class GameTests
     public void DiceButtonRollsAndThePieceWalksThatManySortedTiles()
     {
         Load("Level 1");
-        Random.InitState(7);
         Wait(0.2f);
         var frog = Tm.playerOne;
         Assert.Equal(new[] { true, false, false }, Enabled);

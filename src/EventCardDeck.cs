@@ -54,6 +54,7 @@ public class EventCardDeck : MonoBehaviour
 
     public void DrewItem()
     {
+      _maxEventDeckIndex = _eventCardDeck.Count;
       _selectedEventCardIndex = Random.Range(_minEventDeckIndex, _maxEventDeckIndex);
       selectedCard = _eventCardDeck[_selectedEventCardIndex];
       selectedCard.SetActive(true);
@@ -69,7 +70,8 @@ public class EventCardDeck : MonoBehaviour
 
     public void Refill()
     {
-        // This assigns the same list object, so afterwards both fields refer to one list.
+        // The discarded cards become the deck, and the next discards start a new list.
         _eventCardDeck = _startEventCards;
+        _startEventCards = new List<GameObject>();
     }
 }

@@ -19,11 +19,11 @@ public class GameStageChoosePlayer : GameStageManager
         { Debug.LogError("ERROR IN GAME STAGE CHOOSE PLAYER SCRIPT! THERE IS NO TURN MANAGER IN SCENE PLEASE ADD THE SCRIPT TO THE MAIN PLAYER CAMARE. ");}
 
 
-        // A coin at or below zero means no pick has been made yet. Random.Range(2, 2) returns 2,
-        // so the pick is always 2 here.
+        // A coin at or below zero means no pick has been made yet. Random.Range(1, 4) picks 1, 2
+        // or 3.
         if (coin <= 0)
         {
-            coin = Random .Range(2, 2);
+            coin = Random .Range(1, 4);
         }
 
         // Each coin value chooses a first piece. If that piece's skip flag is set, the next piece

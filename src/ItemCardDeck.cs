@@ -18,8 +18,7 @@ public class ItemCardDeck : MonoBehaviour
 
     public void Awake()
     {
-        // _maxItemDeckIndex is only set in the inspector. Random.Range excludes it, so it must not
-        // exceed the deck count.
+        // _maxItemDeckIndex is set to the deck count at each draw. Random.Range excludes it.
         _minItemDeckIndex = 0;
     }
 
@@ -35,6 +34,7 @@ public class ItemCardDeck : MonoBehaviour
 
     public void DrewItem()
     {
+      _maxItemDeckIndex = _itemCardDeck.Count;
       _selectedItemCardIndex = Random.Range(_minItemDeckIndex, _maxItemDeckIndex);
       selectedCard = _itemCardDeck[_selectedItemCardIndex];
       selectedCard.transform.position = setCardPlace.transform.position;

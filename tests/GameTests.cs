@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,6 +31,15 @@ public class GameTests
         Engine.Step(Frame);
         // Repeatable rolls; the tests assert what follows from the roll that was made.
         Random.InitState(3);
+        // The first pick is Frog; later picks are random.
+        if (Object.FindObjectOfType<GameManager>() != null) SetCoin(2);
+    }
+
+    /// <summary>Sets the coin of the next pick, as the inspector can: 2 picks Frog, or Goose if Frog is skipped.</summary>
+    static void SetCoin(int coin)
+    {
+        var gm = Object.FindObjectOfType<GameManager>();
+        Scenes.Set(typeof(GameManager).GetField("_gameStageChoose", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gm), "coin", coin);
     }
 
     /// <summary>Clears the "Draw Card" tiles, so that no card drawn on a random roll changes the flow under test.</summary>
@@ -124,8 +134,18 @@ public class GameTests
         Assert.False(Tm.frogAction || Tm.gooseAction || Tm.snakeAction);
         Assert.Equal(new[] { false, false, false }, Enabled);
         Wait(0.3f);
-        Assert.Equal(Turn.Frog, Tm.turn);
+        Assert.NotEqual(Turn.None, Tm.turn);
         Assert.Equal(TurnList.Roll, Object.FindObjectOfType<GameManager>().turnList);
+
+        // Over the rounds, the coin picks each piece to go first.
+        var firsts = new HashSet<Turn>();
+        for (int i = 0; i < 20; i++)
+        {
+            Tm.frogAction = Tm.gooseAction = Tm.snakeAction = true;
+            Wait(0.3f);
+            firsts.Add(Tm.turn);
+        }
+        Assert.Equal(Turns, firsts.OrderBy(t => t));
     }
 
     [Fact]
@@ -205,6 +225,7 @@ public class GameTests
 
         Wait(8);
         Tm.frogSkip = true;
+        SetCoin(2);
         Click("Next Player Button");
         Assert.Equal(Turn.Frog, Tm.turn);
         Assert.False(Tm.frogSkip);
@@ -238,6 +259,17 @@ public class GameTests
         Assert.False(card.activeSelf);
         Wait(6);
         Assert.Null(deck.selectedCard);
+
+        // Each discard shrinks the deck, and a draw picks only from the 14 cards left; the empty deck is refilled.
+        for (int i = 0; i < 14; i++)
+        {
+            deck.DrewItem();
+            Assert.True(deck.selectedCard.activeSelf);
+            deck.DiscardCard();
+        }
+        Engine.Step(Frame);
+        deck.DrewItem();
+        Assert.True(deck.selectedCard.activeSelf);
     }
 
     [Fact]
@@ -268,6 +300,7 @@ public class GameTests
             Assert.True((Object)Piece(turn) == null);
             Assert.Equal(next, Tm.turn);
         }
+        SetCoin(2);
         PlayTurn();
         PlayTurn();
         Assert.Equal(Turn.Goose, Tm.turn);
@@ -345,6 +378,13 @@ public class GameTests
         deck.DiscardCard();
         Assert.Equal(new[] { card }, used);
         Assert.Null(deck.selectedCard);
+
+        // A draw after a discard picks only from the cards left.
+        deck.DrewItem();
+        deck.DiscardCard();
+        deck.DrewItem();
+        deck.DiscardCard();
+        Assert.Equal(cards.OrderBy(c => c.name), used.OrderBy(c => c.name));
     }
 
     [Theory]

@@ -32,7 +32,7 @@ public class GameTests
         // Repeatable rolls; the tests assert what follows from the roll that was made.
         Random.InitState(3);
         // The first pick is Frog; later picks are random.
-        if (Object.FindObjectOfType<GameManager>() != null) SetCoin(2);
+        if (scene == "Level 1") SetCoin(2);
     }
 
     /// <summary>Sets the coin of the next pick, as the inspector can: 2 picks Frog, or Goose if Frog is skipped.</summary>

@@ -12,7 +12,7 @@ using TMPro;
 /// </summary>
 public class EndZone : MonoBehaviour
 {
-    private TurnManager turnManagers;
+    private TurnManager turnManager;
     Button endGameButton;
     CanvasGroup winScreenContainer;
     TMP_Text buttonText;
@@ -33,7 +33,7 @@ public class EndZone : MonoBehaviour
     }
     void Awake()
     {
-      turnManagers = GetComponent<TurnManager>();
+      turnManager = GetComponent<TurnManager>();
     }
 
     void Start()
@@ -52,7 +52,7 @@ public class EndZone : MonoBehaviour
       if (other.tag == "Player")
       {
       // With turn None nothing is shown, even though a player entered.
-      switch (turnManagers.turn)
+      switch (turnManager.turn)
       {
         case TurnManager.PlayerTurn.Frog:
            winScreenContainer.alpha = 1;

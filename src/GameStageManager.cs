@@ -21,7 +21,7 @@ public class GameStageManager
 
     }
 
-    public void EndTun()
+    public void EndTurn()
     { 
 
     }
